@@ -180,6 +180,9 @@ namespace VATCalculatorEX
         {
             int vat1;
             int vat2;
+            // Clear the marks of an earlier OK; each field is checked again below.
+            txtVAT1.BackColor = SystemColors.Window;
+            txtVAT2.BackColor = SystemColors.Window;
             try
             {
                 // Empty, non-numeric or out-of-range text throws, and that field turns red.
